@@ -328,10 +328,9 @@ namespace RouteTaskApp
                     //显示具体的路程和时间信息
                     if (count > 1 && count < result.Directions.Features.Count)
                     {
-                        // Unlike the best-route list, zero-length steps are not skipped, and the
-                        // value is labelled in metres rather than kilometres.
+                        // Unlike the best-route list, zero-length steps are not skipped.
                         decimal length = (decimal)direction.Attributes["length"];
-                        sb.AppendFormat("  {0}米", length.ToString("#0.000"));
+                        sb.AppendFormat("  {0}千米", length.ToString("#0.000"));
 
                         decimal time = (decimal)direction.Attributes["time"];
                         sb.AppendFormat(", {0}分钟", time.ToString("#0.00"));
