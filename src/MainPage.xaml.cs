@@ -298,6 +298,8 @@ namespace RouteTaskApp
         {
             DirectionStackPanel.Children.Clear();
             RoutegraphicsLayer.Graphics.Clear();
+            //新的路线树还没有高亮的路线，上一棵树的序号可能超出这次的路线数
+            OldIndex = 0;
             TreeView RouteTree = new TreeView();
             // Each solve builds a new tree, so the handler is attached only to this tree and is
             // released along with it when the panel is cleared.
@@ -379,8 +381,8 @@ namespace RouteTaskApp
                 else
                 {
                     // When the previous selection was a TextBlock, OldIndex already holds the
-                    // 0-based index stored at the end of the last selection, so no subtraction is
-                    // applied here.
+                    // 0-based index stored at the end of the last route selection (0 until a route
+                    // of this tree is chosen), so no subtraction is applied here.
                     RoutegraphicsLayer.Graphics[OldIndex].Symbol = LayoutRoot.Resources["MyRouteLineSymbol"] as ESRI.ArcGIS.Client.Symbols.SimpleLineSymbol;
                 }
             }
