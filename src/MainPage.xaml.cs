@@ -401,7 +401,7 @@ namespace RouteTaskApp
         //按服务范围的时间求解服务范围
         private void QueryServiceAreaButton_Click(object sender, RoutedEventArgs e)
         {
-            if(string.IsNullOrEmpty(ServiceAreaBreakTextBox.Text.ToString()))
+            if(string.IsNullOrEmpty(ServiceAreaBreakTextBox.Text))
             {
                 MessageBox.Show("请设置中断值");
                 return;
@@ -509,7 +509,7 @@ namespace RouteTaskApp
             // Stops are numbered by the layer's count before adding, so the numbers run 1, 2, 3 in
             // the order the stops are added.
             StopsGraphic.Attributes.Add("StopNumber", stopsGraphicsLayer.Graphics.Count + 1);
-            StopsGraphic.Attributes.Add("Name", addFacilityName.NameTextBox.Text.ToString());
+            StopsGraphic.Attributes.Add("Name", addFacilityName.NameTextBox.Text);
             stopsGraphicsLayer.Graphics.Add(StopsGraphic);
         }
 
