@@ -372,8 +372,8 @@ namespace RouteTaskApp
             {
                 if (e.OldValue.ToString() == typeof(TreeViewItem).ToString())
                 {
-                    TreeViewItem tem = (TreeViewItem)e.OldValue;
-                    OldIndex = Convert.ToInt32(tem.Tag);
+                    TreeViewItem oldItem = (TreeViewItem)e.OldValue;
+                    OldIndex = Convert.ToInt32(oldItem.Tag);
                 // The old item's Tag is a 1-based RouteID, so the matching route graphic sits at
                 // Tag - 1; this assumes routes were added in RouteID order starting at 1.
                 RoutegraphicsLayer.Graphics[OldIndex - 1].Symbol = LayoutRoot.Resources["MyRouteLineSymbol"] as ESRI.ArcGIS.Client.Symbols.SimpleLineSymbol;
